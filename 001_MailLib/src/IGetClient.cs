@@ -1,0 +1,12 @@
+using System.Runtime.InteropServices;
+
+namespace MailLib
+{
+    [ComVisible(true)]
+    public interface IGetClient
+    {
+
+        string GetDataClient(string inn);
+
+    }
+}
