@@ -14,8 +14,10 @@ namespace MailLib
     {
         public string GetDataBank(string bik)
         {
-            var token = "YOUR_DADATA_API_TOKEN";
-            var url = "https://suggestions.dadata.ru/suggestions/api/4_1/rs";
+            IniFile iniFile = new IniFile(new CSendingMail().DirDll() + Constants.iniFileName);
+            var token = iniFile.IniReadValue("Dadata", "Token");
+            var url = iniFile.IniReadValue("Dadata", "Url");
+            if (url == "") url = "https://suggestions.dadata.ru/suggestions/api/4_1/rs";
             var api = new Dadata.SuggestClient(token, url);
             SuggestResponse<Bank> response;
             try

@@ -39,7 +39,9 @@ namespace MailLib
 
         private static string GetIfnsData(string ifnsKod)
         {
-            string pageContent = GetWebDocument(Constants.httpIfns + string.Format("{0}", ifnsKod) + "/");
+            var url = new IniFile(new CSendingMail().DirDll() + Constants.iniFileName).IniReadValue("Ifns", "Url");
+            if (url == "") url = Constants.httpIfns;
+            string pageContent = GetWebDocument(url + string.Format("{0}", ifnsKod) + "/");
             if (pageContent == null)
             {
                 return "Ошибка: Страница не загружена.";
