@@ -17,7 +17,7 @@ context.load_cert_chain(cert, key)
 
 
 def authenticate(server, session, envelope, mechanism, auth_data):
-    return AuthResult(success=auth_data.password.decode() == password)
+    return AuthResult(success=auth_data.password.decode() == password, handled=False)
 
 
 Controller(Mailbox(maildir), hostname='localhost', port=2525, tls_context=context, require_starttls=True,
