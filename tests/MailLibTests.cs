@@ -27,7 +27,7 @@ namespace Tests
         {
             Config("[Base]\nPathRep=/srv/reports/\n");
             Assert.Equal("/srv/reports/", new CSendingMail().DirRep());
-            Config("[base]\npathrep=\n");
+            Config("[Base]\nPathRep=\n");
             Assert.Equal(Dir + "\\Reports\\", new CSendingMail().DirRep());
         }
 
