@@ -59,6 +59,7 @@ namespace Tests
             Assert.Equal($"ОБЩЕСТВО С ОГРАНИЧЕННОЙ ОТВЕТСТВЕННОСТЬЮ \"РОМАШКА\";ООО \"РОМАШКА\";{d};;770001003;1107700000903;{d};" +
                          "62.01;00000903;LEGAL;Иванов Иван Иванович;ГЕНЕРАЛЬНЫЙ ДИРЕКТОР;101002, г Москва, ул Полевая, д 3;",
                          client.GetDataClient("7700000903"));
+            Assert.Equal("errinn", client.GetDataClient("0000000000"));
         }
 
         [Fact]
@@ -95,10 +96,15 @@ namespace Tests
             Assert.Equal("Ошибка: Страница не загружена.", ifns.GetDataIfns("7702"));
         }
 
-        // An empty Reports folder beside MailLib.dll, with the files named in it.
+        // An empty folder (Reports by default) beside MailLib.dll, with the files named in it.
         private static string[] Reports(params string[] names)
         {
-            var reports = Path.Combine(Dir, "Reports");
+            return Folder("Reports", names);
+        }
+
+        private static string[] Folder(string folder, params string[] names)
+        {
+            var reports = Path.Combine(Dir, folder);
             if (Directory.Exists(reports)) Directory.Delete(reports, true);
             Directory.CreateDirectory(reports);
             var paths = names.Select(name => Path.Combine(reports, name)).ToArray();
@@ -106,10 +112,10 @@ namespace Tests
             return paths;
         }
 
-        private static string Send(string password, string files, string subject)
+        private static string Send(string password, string files, string subject, string to = "to@example.com")
         {
             ISendingMail sending = new CSendingMail();
-            return sending.SendMail("localhost", "2525", password, "from@example.com", "Отправитель", "to@example.com",
+            return sending.SendMail("localhost", "2525", password, "from@example.com", "Отправитель", to,
                                     subject, "Текст", files, true);
         }
 
@@ -129,7 +135,7 @@ namespace Tests
         {
             var files = Reports("a.txt", "b.pdf");
             var subject = Guid.NewGuid().ToString();
-            Assert.Equal("", Send(Password, string.Join(Environment.NewLine, files), subject));
+            Assert.Equal("", Send(Password, string.Join(Environment.NewLine, files), subject, "to@example.com;"));
             var mail = Delivered(subject);
             Assert.Contains("filename=a.txt", mail);
             Assert.Contains("filename=b.pdf", mail);
@@ -140,19 +146,23 @@ namespace Tests
         [Fact]
         public void MailWithEveryReportPdfDeletesThem()
         {
-            var files = Reports("a.pdf", "b.pdf", "c.txt");
+            var other = Reports("other.pdf");
+            var files = Folder("PathRep", "a.pdf", "b.pdf", "c.txt");
+            Config($"[Base]\nPathRep={Path.Combine(Dir, "PathRep")}\n");
             var subject = Guid.NewGuid().ToString();
             Assert.Equal("", Send(Password, "0", subject));
             var mail = Delivered(subject);
             Assert.Contains("filename=a.pdf", mail);
             Assert.Contains("filename=b.pdf", mail);
             Assert.DoesNotContain("filename=c.txt", mail);
-            Assert.Equal(new[] { false, false, true }, files.Select(File.Exists));
+            Assert.DoesNotContain("filename=other.pdf", mail);
+            Assert.Equal(new[] { false, false, true, true }, files.Concat(other).Select(File.Exists));
         }
 
         [Fact]
         public void MailRefusedKeepsFiles()
         {
+            Config("");
             var files = Reports("a.pdf");
             Assert.NotEqual("", Send(Password + "-wrong", "0", Guid.NewGuid().ToString()));
             Assert.Contains("Сообщение не передано на адрес to@example.com", Log());

@@ -21,7 +21,15 @@ namespace MailLib
             var api = new Dadata.SuggestClient(token, url);
             var response = api.FindParty(inn);
 
-            Party party = response.suggestions[0].data;
+            Party party;
+            try
+            {
+                party = response.suggestions[0].data;
+            }
+            catch (Exception)
+            {
+                return "errinn";
+            }
 
             StringBuilder dataC = new StringBuilder();
             var str = party.name.full_with_opf;

@@ -43,7 +43,7 @@ namespace MailLib
                                string head, string body, string files, bool delFiles)
         {
             var logMail = DirDll() + Constants.logMail;
-            var dirRep = DirDll() + Constants.folderRep;
+            var dirRep = DirRep();
 
             string[] ats;
             if (files!="0")
@@ -58,7 +58,7 @@ namespace MailLib
             
 
             MailMessage mail = new MailMessage();
-            var mailAdr = mailto.Split(';');
+            var mailAdr = mailto.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
             foreach (var str in mailAdr)
             {
                 mail.To.Add(str);
@@ -92,9 +92,11 @@ namespace MailLib
                 SaveFile($"Сообщение не передано на адрес {mailto}\r\nПричина: {ex.Message}",
                          logMail, FileMode.Append);
                 mail.Dispose();
+                smtpClient.Dispose();
                 return ex.Message;
             }
             mail.Dispose();
+            smtpClient.Dispose();
             if (delFiles) DelFiles(files, ats);
             return "";
         }
