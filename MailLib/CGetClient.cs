@@ -64,7 +64,7 @@ namespace MailLib
             dataC.Append(str + ";");
 
             var dir = ""; var dol = "";
-            if (inn.Length == 10)
+            if (inn.Length == Constants.lengthInnOrg)
             {
                 try
                 {
