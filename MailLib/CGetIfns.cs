@@ -32,8 +32,7 @@ namespace MailLib
 
         private static string JsonDecode(string json)
         {
-            var result = json.Trim().Replace("[", "").Replace("]", "");
-            return result;
+            return json.Trim().Replace("[", "").Replace("]", "");
 
         }
 
@@ -41,13 +40,13 @@ namespace MailLib
         {
             var url = new IniFile(new CSendingMail().DirDll() + Constants.iniFileName).IniReadValue("Ifns", "Url");
             if (url == "") url = Constants.httpIfns;
-            string pageContent = GetWebDocument(url + string.Format("{0}", ifnsKod) + "/");
+            string pageContent = GetWebDocument(url + ifnsKod + "/");
             if (pageContent == null)
             {
                 return "Ошибка: Страница не загружена.";
             }
 
-            var data = new JObject();
+            JObject data;
             try
             {
                 data = JObject.Parse(pageContent);

@@ -19,10 +19,8 @@ namespace MailLib
 
         public string DirRep()
         {
-            var dir = string.Empty;
-
             IniFile iniFile = new IniFile(DirDll() + Constants.iniFileName);
-            dir = iniFile.IniReadValue("Base", "PathRep");
+            var dir = iniFile.IniReadValue("Base", "PathRep");
             if (dir == "") dir = DirDll() + Constants.folderRep;
 
             return dir;
@@ -48,8 +46,7 @@ namespace MailLib
             string[] ats;
             if (files!="0")
             {
-                string[] splitter = new string[] { Environment.NewLine };
-                ats = files.Split(splitter, StringSplitOptions.RemoveEmptyEntries);
+                ats = files.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
             } 
             else
             {

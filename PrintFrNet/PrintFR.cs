@@ -32,8 +32,7 @@ namespace PrintFrNet
                 // field 62. A shorter string throws IndexOutOfRangeException. Extra trailing
                 // fields are ignored.
                 string printf = dannye[62];
-                FastReport.Report r = new FastReport.Report();
-                using (r)
+                using (FastReport.Report r = new FastReport.Report())
                 {
                     // The template is loaded before any parameter is set. The parameters filled
                     // below are the ones this template defines.
@@ -96,7 +95,7 @@ namespace PrintFrNet
                     // Field 35 works as a flag: only the exact string "1" copies the installation
                     // place from field 28 into the device's place parameter. Any other value,
                     // including an empty field, clears it.
-                    if (dannye[35].ToString() == "1")
+                    if (dannye[35] == "1")
                         r.SetParameterValue("МестоУстУстр", dannye[28]);
                     else
                         r.SetParameterValue("МестоУстУстр", "");
