@@ -31,12 +31,12 @@ namespace PrintFrNet
                 // The record must hold at least 63 fields, because the template path is always
                 // field 62. A shorter string throws IndexOutOfRangeException. Extra trailing
                 // fields are ignored.
-                string printf = dannye[62];
+                string printForm = dannye[62];
                 using (FastReport.Report r = new FastReport.Report())
                 {
                     // The template is loaded before any parameter is set. The parameters filled
                     // below are the ones this template defines.
-                    r.Load(printf);
+                    r.Load(printForm);
 
                     r.SetParameterValue("ОГРН", dannye[0]);
                     r.SetParameterValue("ИНН", dannye[1]);
