@@ -96,18 +96,13 @@ namespace Tests
             Assert.Equal("Ошибка: Страница не загружена.", ifns.GetDataIfns("7702"));
         }
 
-        // An empty folder (Reports by default) beside MailLib.dll, with the files named in it.
-        private static string[] Reports(params string[] names)
-        {
-            return Folder("Reports", names);
-        }
-
+        // An empty folder beside MailLib.dll, with the files named in it.
         private static string[] Folder(string folder, params string[] names)
         {
-            var reports = Path.Combine(Dir, folder);
-            if (Directory.Exists(reports)) Directory.Delete(reports, true);
-            Directory.CreateDirectory(reports);
-            var paths = names.Select(name => Path.Combine(reports, name)).ToArray();
+            var folderPath = Path.Combine(Dir, folder);
+            if (Directory.Exists(folderPath)) Directory.Delete(folderPath, true);
+            Directory.CreateDirectory(folderPath);
+            var paths = names.Select(name => Path.Combine(folderPath, name)).ToArray();
             foreach (var path in paths) File.WriteAllText(path, path);
             return paths;
         }
@@ -133,7 +128,7 @@ namespace Tests
         [Fact]
         public void MailWithListedAttachments()
         {
-            var files = Reports("a.txt", "b.pdf");
+            var files = Folder("Reports", "a.txt", "b.pdf");
             var subject = Guid.NewGuid().ToString();
             Assert.Equal("", Send(Password, string.Join(Environment.NewLine, files), subject, "to@example.com;"));
             var mail = Delivered(subject);
@@ -146,7 +141,7 @@ namespace Tests
         [Fact]
         public void MailWithEveryReportPdfDeletesThem()
         {
-            var other = Reports("other.pdf");
+            var other = Folder("Reports", "other.pdf");
             var files = Folder("PathRep", "a.pdf", "b.pdf", "c.txt");
             Config($"[Base]\nPathRep={Path.Combine(Dir, "PathRep")}\n");
             var subject = Guid.NewGuid().ToString();
@@ -163,7 +158,7 @@ namespace Tests
         public void MailRefusedKeepsFiles()
         {
             Config("");
-            var files = Reports("a.pdf");
+            var files = Folder("Reports", "a.pdf");
             Assert.NotEqual("", Send(Password + "-wrong", "0", Guid.NewGuid().ToString()));
             Assert.Contains("Сообщение не передано на адрес to@example.com", Log());
             Assert.True(File.Exists(files[0]));
