@@ -41,7 +41,6 @@ namespace MailLib
                                string head, string body, string files, bool delFiles)
         {
             var logMail = DirDll() + Constants.logMail;
-            var dirRep = DirRep();
 
             string[] ats;
             if (files!="0")
@@ -50,7 +49,7 @@ namespace MailLib
             } 
             else
             {
-                ats = Directory.GetFiles(dirRep, "*.pdf");
+                ats = Directory.GetFiles(DirRep(), "*.pdf");
             }
             
 
